@@ -155,9 +155,9 @@ namespace DRAVEVIO.Robotics.Tps.Views
                     // LostFocus, Click and GotFocus share one handler, so every focus change or
                     // click on the form closes other TPS forms again and keeps them from showing
                     // through the cleaning screen.
-                    this.LostFocus += new EventHandler(TpsScreenCleaner_LostFocus);
-                    this.Click += new EventHandler(TpsScreenCleaner_LostFocus);
-                    this.GotFocus += new EventHandler(TpsScreenCleaner_LostFocus);
+                    this.LostFocus += new EventHandler(TpsScreenCleaner_CloseOtherForms);
+                    this.Click += new EventHandler(TpsScreenCleaner_CloseOtherForms);
+                    this.GotFocus += new EventHandler(TpsScreenCleaner_CloseOtherForms);
                 }
                 catch (System.Exception eX)
                 {
@@ -166,9 +166,9 @@ namespace DRAVEVIO.Robotics.Tps.Views
             }
 
             /// <summary>
-            /// Runs for focus loss, focus gain and form clicks alike, despite its name.
+            /// Runs for focus loss, focus gain and form clicks alike.
             /// </summary>
-            private void TpsScreenCleaner_LostFocus(object sender, EventArgs e)
+            private void TpsScreenCleaner_CloseOtherForms(object sender, EventArgs e)
             {
                 // Closes any other TPS Form to avoid bleedthrough. 
                 DRAVEVIO.Robotics.WinCore.TPAppFwkRuntime.TafReflector.CloseAnyTafForms(); 
