@@ -53,8 +53,7 @@ namespace DRAVEVIO.Robotics.Tps.Views
 
         #region Dispose (bool disposing) Method
         /// <summary>
-        /// "Clean up any resources being used."
-        /// Method
+        /// Clean up any resources being used.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
